@@ -40,7 +40,8 @@ namespace BlinkStickStatus
         private ActiveWindowMonitor activeWindowMonitor;
         private IdleManager idleManager;
 
-        private LogForm logForm;
+        private LogForm logForm = new LogForm();
+        private TestForm testForm;
 
         private static string _ApplicationVersion = "";
         public static string ApplicationVersion
@@ -193,8 +194,10 @@ namespace BlinkStickStatus
                 }
             };
 
+#if !DEBUG
             logToolStripMenuItem.Visible = false;
             testToolStripMenuItem.Visible = false;
+#endif
 
             settings = new ApplicationSettings();
             settings.Load();
@@ -330,6 +333,15 @@ namespace BlinkStickStatus
             this.idleManager = new IdleManager();
 
             this.lyncManager.WindowMonitor = this.activeWindowMonitor;
+
+            this.testForm = new TestForm { NotificationManager = notificationManager };
+            this.testForm.EventFromLyncSettingChanged += (o, ee) =>
+            {
+                if (this.testForm.EnableEventsFromLync && settings.ApplicationMode == ApplicationModeEnum.Lync)
+                    lyncManager.Start();
+                else
+                    lyncManager.Stop();
+            };
 
             // Allow starts from the per-state Enabled flag, so a disabled state is never reported.
             // The locked-only rule further down can only narrow that.
@@ -519,6 +531,7 @@ namespace BlinkStickStatus
             // Settings must be assigned before Start, so that a restart after an import or reset
             // uses the new object.
             notificationManager.Settings = settings;
+            testForm.Settings = settings;
             notificationManager.Start();
 
             UpdateUI();
@@ -668,6 +681,7 @@ namespace BlinkStickStatus
 
         private void logToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            logForm.Show();
         }
 
         /// <summary>
@@ -692,6 +706,7 @@ namespace BlinkStickStatus
 
         private void testToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            testForm.Show();
         }
 
         private void notifyIcon_MouseUp(object sender, MouseEventArgs e)
