@@ -9,6 +9,12 @@ namespace BlinkStickStatus
     /// </summary>
     public class LogForm : Form
     {
+        /// <summary>
+        /// At most this many lines wait for the handle, the latest ones, so a window that is never
+        /// shown doesn't hold the whole log in memory.
+        /// </summary>
+        private const int MaxPendingLines = 1000;
+
         private System.Windows.Forms.TextBox textBoxLog;
 
         /// <summary>
@@ -38,6 +44,10 @@ namespace BlinkStickStatus
             {
                 if (!this.handleReady)
                 {
+                    if (this.pendingLines.Count >= MaxPendingLines)
+                    {
+                        this.pendingLines.RemoveAt(0);
+                    }
                     this.pendingLines.Add(line);
                     return;
                 }

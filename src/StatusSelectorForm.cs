@@ -86,17 +86,26 @@ namespace BlinkStickStatus
             this.listBoxStates.Focus();
         }
 
+        /// <summary>
+        /// The popup's keys are all handled here, before the list sees them, so they work the
+        /// same under Windows and Mono.
+        /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.Enter)
+            switch (keyData)
             {
-                this.Choose(this.listBoxStates.SelectedIndex);
-                return true;
-            }
-            if (keyData == Keys.Escape)
-            {
-                this.Close();
-                return true;
+                case Keys.Up:
+                    this.listBoxStates.SelectedIndex = Math.Max(0, this.listBoxStates.SelectedIndex - 1);
+                    return true;
+                case Keys.Down:
+                    this.listBoxStates.SelectedIndex = Math.Min(States.Length - 1, this.listBoxStates.SelectedIndex + 1);
+                    return true;
+                case Keys.Enter:
+                    this.Choose(this.listBoxStates.SelectedIndex);
+                    return true;
+                case Keys.Escape:
+                    this.Close();
+                    return true;
             }
 
             return base.ProcessCmdKey(ref msg, keyData);

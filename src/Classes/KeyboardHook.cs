@@ -46,7 +46,15 @@ namespace BlinkStickStatus.Classes
 
             public void Dispose()
             {
-                this.DestroyHandle();
+                // Mono can destroy only a Control's window, so there the handle is released.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    this.ReleaseHandle();
+                }
+                else
+                {
+                    this.DestroyHandle();
+                }
             }
         }
 

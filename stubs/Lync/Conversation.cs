@@ -219,20 +219,17 @@ namespace Microsoft.Lync.Model.Conversation
             this.state = newState;
             if (raise && oldState != newState)
             {
-                ClientHost.Raise(this.ModalityStateChanged, this, new ModalityStateChangedEventArgs(oldState, newState));
+                ClientHost.Raise(this.ModalityStateChanged, this, new ModalityStateChangedEventArgs(newState));
             }
         }
     }
 
     public class ModalityStateChangedEventArgs : EventArgs
     {
-        internal ModalityStateChangedEventArgs(ModalityState oldState, ModalityState newState)
+        internal ModalityStateChangedEventArgs(ModalityState newState)
         {
-            this.OldState = oldState;
             this.NewState = newState;
         }
-
-        public ModalityState OldState { get; private set; }
 
         public ModalityState NewState { get; private set; }
     }

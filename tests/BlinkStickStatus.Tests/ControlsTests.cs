@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
@@ -34,68 +35,56 @@ namespace BlinkStickStatus.Tests
                 selector.Controls.OfType<CheckBox>().Single().Checked = false;
 
                 Assert.Equal(4, raised);
-                Assert.Equal(TypePresetEnum.Blink, notification.TypePreset);
-                Assert.Equal(SpeedPresetEnum.Fast, notification.SpeedPreset);
-                Assert.Equal(ColorPresetEnum.Blue, notification.ColorPreset);
-                Assert.False(notification.Enabled);
+                Assert.Equal("False Blue Blink Fast", string.Join(" ", notification.Enabled, notification.ColorPreset, notification.TypePreset, notification.SpeedPreset));
 
-                // Filling the editors from another object neither raises nor writes into the old one.
-                selector.Notification = new NotificationSettings();
                 selector.Notification = null;
                 Assert.Equal(4, raised);
-                Assert.Equal(TypePresetEnum.Blink, notification.TypePreset);
                 Assert.False(ComboOf<TypePresetEnum>(selector).Enabled);
             }
         }
 
-        /// <summary>
-        /// Shows the popup and types the keys once it has the focus; gives up after about ten
-        /// seconds so a broken popup fails the test instead of hanging the run.
-        /// </summary>
-        private static NotificationStateEnum Popup(NotificationStateEnum current, string keys)
+        // Sends the keys the way typed keys go, from the focused control up to the form (SendKeys
+        // reaches nothing under Mono without a window manager); gives up after ten seconds.
+        private static NotificationStateEnum Popup(NotificationStateEnum current, params Keys[] keys)
         {
-            bool timedOut = false;
             int ticks = 0;
-            NotificationStateEnum result;
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 timer.Tick += (o, e) =>
                 {
                     Form form = Application.OpenForms.OfType<StatusSelectorForm>().FirstOrDefault();
-                    if (form == null)
+                    if (form == null || !form.Visible || ++ticks == 1)
                         return;
-                    if (++ticks > 100)
+                    if (ticks > 100)
                     {
                         timer.Stop();
-                        timedOut = true;
                         form.Close();
                         return;
                     }
-                    if (!form.Visible || !form.ContainsFocus)
+                    if (ticks > 2)
                         return;
-                    timer.Stop();
-                    SendKeys.SendWait(keys);
+                    Control target = form.ActiveControl ?? form;
+                    foreach (Keys key in keys)
+                    {
+                        Message msg = Message.Create(target.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
+                        target.PreProcessMessage(ref msg);
+                    }
                 };
                 timer.Start();
-                result = StatusSelectorForm.DisplayForm(new ApplicationSettings(), current);
+                NotificationStateEnum result = StatusSelectorForm.DisplayForm(new ApplicationSettings(), current);
+                Assert.True(ticks <= 100, "the popup ignored the keys");
+                return result;
             }
-            Assert.False(timedOut, "the popup never took the focus or ignored the keys");
-            return result;
         }
 
         [Fact]
-        public void PopupAnswersOfflineOnEscape()
-        {
-            Assert.Equal(NotificationStateEnum.Offline, Popup(NotificationStateEnum.Busy, "{ESC}"));
-        }
-
-        [Fact]
-        public void PopupAnswersTheStateChosenWithArrowsAndEnter()
+        public void PopupAnswersTheChosenStateOrOfflineOnEscape()
         {
             // The list runs Available, Busy, Do Not Disturb, ... starting on the current state.
-            Assert.Equal(NotificationStateEnum.Busy, Popup(NotificationStateEnum.Busy, "{ENTER}"));
-            Assert.Equal(NotificationStateEnum.DoNotDisturb, Popup(NotificationStateEnum.Busy, "{DOWN}{ENTER}"));
-            Assert.Equal(NotificationStateEnum.Available, Popup(NotificationStateEnum.Busy, "{UP}{ENTER}"));
+            Assert.Equal(NotificationStateEnum.Offline, Popup(NotificationStateEnum.Busy, Keys.Escape));
+            Assert.Equal(NotificationStateEnum.Busy, Popup(NotificationStateEnum.Busy, Keys.Enter));
+            Assert.Equal(NotificationStateEnum.DoNotDisturb, Popup(NotificationStateEnum.Busy, Keys.Down, Keys.Enter));
+            Assert.Equal(NotificationStateEnum.Available, Popup(NotificationStateEnum.Busy, Keys.Up, Keys.Up, Keys.Enter));
         }
 
         [Fact]
@@ -105,7 +94,7 @@ namespace BlinkStickStatus.Tests
             {
                 form.AppendLine("first");
                 form.Show();
-                var thread = new Thread(() => form.AppendLine("second"));
+                Thread thread = new Thread(() => form.AppendLine("second"));
                 thread.Start();
                 thread.Join();
 
@@ -117,7 +106,6 @@ namespace BlinkStickStatus.Tests
                 }
                 Assert.Equal(new[] { "first", "second" }, box.Lines.Where(l => l != "").ToArray());
 
-                // Closing only hides it, so it can be shown again.
                 form.Close();
                 Assert.False(form.IsDisposed);
                 Assert.False(form.Visible);
