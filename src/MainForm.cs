@@ -1115,6 +1115,10 @@ namespace BlinkStickStatus
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again each time the window is shown; only the start hides it.
+            if (this.FirstTimeShown)
+                return;
+
             //Hide out of visible bounds and hide window so it doesn't appear in taskbar
             this.Left = -this.Width;
             // The window starts hidden and off-screen, so the tray application shows nothing and

@@ -28,16 +28,16 @@ namespace BlinkStickStatus
                 MainForm mainForm = new MainForm();
                 mainForm.EventManager = eventManager;
                 Application.ThreadException += mainForm.HandleUnhandledException;
-                mainForm.Startup();
-
-                // The window handle is created before the form runs: the device, Lync and idle
-                // handlers Invoke on it, and Mono drops the handle of a form hidden in its Load
+                // The window handle is created before the form starts: the event, device, Lync and
+                // idle handlers Invoke on it, and Mono drops the handle of a form hidden in its Load
                 // unless it already exists. Mono would then centre the form after Load moved it
                 // out of sight, so it is centred here instead.
                 IntPtr handle = mainForm.Handle;
                 Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;
                 mainForm.StartPosition = FormStartPosition.Manual;
                 mainForm.Location = new Point((workingArea.Width - mainForm.Width) / 2, (workingArea.Height - mainForm.Height) / 2);
+
+                mainForm.Startup();
 
                 Application.Run(mainForm);
             }

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Lync 2013 client and its client SDK (Microsoft.Lync.Model). Both are a
  * Windows program that no package registry serves, so this assembly takes the SDK's name and
- * namespaces and has only the members BlinkStick Status' LyncManager uses. What the "client"
+ * namespaces and has only the members the program's LyncManager uses. What the "client"
  * does is driven by a text file.
  *
  * LYNC_CLIENT_FILE (environment variable) names the file.

@@ -26,7 +26,7 @@ namespace BlinkStickStatus.Tests
 
     /// <summary>
     /// The program as Program.Main joins it, in this process: MainForm with its EventManager,
-    /// Startup, its window handle and Start (what Shown runs). Settings, data, events and the
+    /// its window handle, Startup and Start (what Shown runs). Settings, data, events and the
     /// device file live in a folder of the tests' own; the device's colours are read from the
     /// console.
     /// </summary>
@@ -69,8 +69,8 @@ namespace BlinkStickStatus.Tests
             this.Events = new EventManager();
             Assert.True(this.Events.Subscribe("BlinkStickStatus", false));
             this.Form.EventManager = this.Events;
-            this.Form.Startup();
             IntPtr handle = this.Form.Handle;
+            this.Form.Startup();
             this.Form.Start();
         }
 
