@@ -56,7 +56,6 @@ static int trapped_error;
 static Display *display(void)
 {
     if (dpy == NULL) {
-        XInitThreads();
         dpy = XOpenDisplay(NULL);
         if (dpy != NULL)
             post_atom = XInternAtom(dpy, "_SWF_PostMessageAtom", False);
