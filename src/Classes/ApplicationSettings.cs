@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 
@@ -66,7 +67,7 @@ namespace BlinkStickStatus.Classes
                 { NotificationStateEnum.IncommingCall, new NotificationSettings(true, ColorPresetEnum.Blue, TypePresetEnum.Flash, SpeedPresetEnum.Fast) },
                 { NotificationStateEnum.IncommingIM, new NotificationSettings(true, ColorPresetEnum.Blue, TypePresetEnum.Blink, SpeedPresetEnum.Medium) },
                 { NotificationStateEnum.OnCall, new NotificationSettings(true, ColorPresetEnum.Red, TypePresetEnum.Pulse, SpeedPresetEnum.Slow) },
-                { NotificationStateEnum.Offline, new NotificationSettings(false, ColorPresetEnum.Custom, TypePresetEnum.Morph, SpeedPresetEnum.Medium) }
+                { NotificationStateEnum.Offline, new NotificationSettings(true, ColorPresetEnum.Custom, TypePresetEnum.Morph, SpeedPresetEnum.Medium) { CustomColor = Color.Black } }
             };
         }
 

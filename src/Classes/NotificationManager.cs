@@ -35,6 +35,8 @@ namespace BlinkStickStatus.Classes
         private NotificationStateEnum stateBeforeIdle;
         private bool suspended;
         private int deviceMode;
+        private byte channel;
+        private int numberOfLeds;
         private Color lastColor = Color.Empty;
 
         public MainForm MainForm { get; set; }
@@ -224,7 +226,10 @@ namespace BlinkStickStatus.Classes
 
             if (this.Led == null && found != null && found.OpenDevice())
             {
+                // The LEDs are chosen once for the device, so the ones lit are the ones turned off.
                 this.deviceMode = found.BlinkStickDevice == BlinkStickDeviceEnum.BlinkStick ? 0 : found.GetMode();
+                this.channel = (byte)this.Settings.BlinkStick.Channel;
+                this.numberOfLeds = this.Settings.BlinkStick.NumberOfLeds;
                 this.lastColor = Color.Empty;
                 this.Led = found;
                 log.InfoFormat("BlinkStick {0} connected", found.Serial);
@@ -312,9 +317,9 @@ namespace BlinkStickStatus.Classes
             {
                 if (this.deviceMode == 2 || this.deviceMode == 3)
                 {
-                    for (int i = 0; i < this.Settings.BlinkStick.NumberOfLeds; i++)
+                    for (int i = 0; i < this.numberOfLeds; i++)
                     {
-                        led.SetColor((byte)this.Settings.BlinkStick.Channel, (byte)i, color.R, color.G, color.B);
+                        led.SetColor(this.channel, (byte)i, color.R, color.G, color.B);
                     }
                 }
                 else
