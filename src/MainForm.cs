@@ -387,14 +387,15 @@ namespace BlinkStickStatus
 
             notificationManager.BlinkStickConnected += (o, ee) =>
             {
-                // These handlers always Invoke, so they must not run before the window handle
-                // exists.
-                this.Invoke(new Action(() => UpdateUI()));
+                // These handlers always post to the window, so they must not run before the window
+                // handle exists. They don't wait, as the UI thread may be waiting in Stop for the
+                // light's thread that raises them.
+                this.BeginInvoke(new Action(() => UpdateUI()));
             };
 
             notificationManager.BlinkStickDisconnected += (o, ee) =>
             {
-                this.Invoke(new Action(() => UpdateUI()));
+                this.BeginInvoke(new Action(() => UpdateUI()));
             };
 
             notificationManager.NotificationStateChanged += (o, ee) =>
@@ -553,6 +554,9 @@ namespace BlinkStickStatus
             activeWindowMonitor.Stop();
             notificationManager.Stop();
             idleManager.Stop();
+
+            // The device may be another one after Start, so its details are read again.
+            BlinkStickInfoUpdated = false;
         }
 
         private void ProcessGlobalEvent(string eventName)

@@ -125,7 +125,12 @@ namespace BlinkStickStatus.Tests
         public static string LastColor(int channel = 0, int led = 0)
         {
             string prefix = string.Format("{0} {1} {2} ", Serial, channel, led);
-            string line = Console.ToString().Split('\n').LastOrDefault(l => l.StartsWith(prefix));
+            string output;
+            lock (System.Console.Out)
+            {
+                output = Console.ToString();
+            }
+            string line = output.Split('\n').LastOrDefault(l => l.StartsWith(prefix));
             return line == null ? null : line.Substring(prefix.Length).Trim();
         }
 
