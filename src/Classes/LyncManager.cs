@@ -633,7 +633,32 @@ namespace BlinkStickStatus.Classes
             if (!changing.Allow)
             {
                 log.DebugFormat("State change to {0} not allowed", state);
-                return;
+
+                // A refused call or message is asked for again at the next update, and meanwhile
+                // the availability shows.
+                NotificationStateEnum availability;
+                lock (this.sync)
+                {
+                    availability = this.availabilityState;
+                    if (state == availability || state == NotificationStateEnum.Offline)
+                    {
+                        return;
+                    }
+                    this.requestedState = null;
+                }
+
+                if (availability == this.notificationState)
+                {
+                    return;
+                }
+
+                changing = new NotificationStateChangingEventArgs(availability);
+                this.OnNotificationStateChanging(changing);
+                if (!changing.Allow)
+                {
+                    return;
+                }
+                state = availability;
             }
 
             if (!this.Current)

@@ -276,8 +276,8 @@ int GetLastInputInfo(struct last_input_info *plii)
         if (info == NULL)
             info = XScreenSaverAllocInfo();
         if (info != NULL && XScreenSaverQueryInfo(dpy, DefaultRootWindow(dpy), info)) {
-            /* Environment.TickCount under Mono is the monotonic clock in ms, cut to 32 bits. */
-            clock_gettime(CLOCK_MONOTONIC, &now);
+            /* Environment.TickCount under Mono is the coarse monotonic clock in ms, cut to 32 bits. */
+            clock_gettime(CLOCK_MONOTONIC_COARSE, &now);
             now_ms = (uint64_t)now.tv_sec * 1000u + (uint64_t)now.tv_nsec / 1000000u;
             plii->dwTime = (uint32_t)(now_ms - info->idle);
             ok = 1;
