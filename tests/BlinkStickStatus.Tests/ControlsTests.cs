@@ -63,12 +63,7 @@ namespace BlinkStickStatus.Tests
                     }
                     if (ticks > 2)
                         return;
-                    Control target = form.ActiveControl ?? form;
-                    foreach (Keys key in keys)
-                    {
-                        Message msg = Message.Create(target.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
-                        target.PreProcessMessage(ref msg);
-                    }
+                    RunningProgram.TypeKeys(form, keys);
                 };
                 timer.Start();
                 NotificationStateEnum result = StatusSelectorForm.DisplayForm(new ApplicationSettings(), current);

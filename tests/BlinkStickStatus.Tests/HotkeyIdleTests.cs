@@ -37,15 +37,7 @@ namespace BlinkStickStatus.Tests
             {
                 Xdo("key " + keys);
                 RunningProgram.WaitFor(() => program.Light.NotificationState == next, next + " chosen in the popup");
-            }, popup =>
-            {
-                Control target = popup.ActiveControl ?? popup;
-                foreach (Keys key in new[] { Keys.Down, Keys.Enter })
-                {
-                    Message msg = Message.Create(target.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
-                    target.PreProcessMessage(ref msg);
-                }
-            });
+            }, popup => RunningProgram.TypeKeys(popup, Keys.Down, Keys.Enter));
         }
 
         private static bool IsFree(ModifierKeys modifier, Keys key)

@@ -33,18 +33,13 @@ namespace BlinkStickStatus.Tests
             return field != null ? field.GetValue(o) : o.GetType().GetMethod(name, flags).Invoke(o, args);
         }
 
-        // Opens the popup from the Test Popup link and types the keys into it as typed keys go
-        // (SendKeys reaches nothing under Mono without a window manager); closes it if they don't.
+        // Opens the popup from the Test Popup link and types the keys into it; closes it if they
+        // don't.
         private static void Popup(RunningProgram program, params Keys[] keys)
         {
             RunningProgram.AnswerDialog(() => program.Call("linkLabelOpenPopup_LinkClicked", null, null), form =>
             {
-                Control target = form.ActiveControl ?? form;
-                foreach (Keys key in keys)
-                {
-                    Message msg = Message.Create(target.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
-                    target.PreProcessMessage(ref msg);
-                }
+                RunningProgram.TypeKeys(form, keys);
                 form.Close();
             });
         }

@@ -170,6 +170,20 @@ namespace BlinkStickStatus.Tests
             return text;
         }
 
+        /// <summary>
+        /// Types keys into a form as typed keys reach it (SendKeys reaches nothing under Mono
+        /// without a window manager).
+        /// </summary>
+        public static void TypeKeys(Form form, params Keys[] keys)
+        {
+            Control target = form.ActiveControl ?? form;
+            foreach (Keys key in keys)
+            {
+                Message msg = Message.Create(target.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)key, IntPtr.Zero);
+                target.PreProcessMessage(ref msg);
+            }
+        }
+
         private static string[] Texts(Control control)
         {
             var texts = control.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
