@@ -43,6 +43,7 @@ namespace BlinkStickStatus.Tests
         {
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Folder); // where Mono's file dialogs open when their last folder is gone
             Environment.SetEnvironmentVariable("WIN32_EVENT_DIR", Path.Combine(Folder, "events"));
             Environment.SetEnvironmentVariable("BLINKSTICK_DEVICES", DevicesFile);
             Environment.SetEnvironmentVariable("LYNC_CLIENT_FILE", null);
