@@ -1195,6 +1195,8 @@ namespace BlinkStickStatus
 
             activeWindowMonitor.Stop();
             this.notificationManager.Stop();
+            // Mono's NotifyIcon doesn't join the components container, and its finalizer hangs at exit.
+            notifyIcon.Dispose();
         }
 
         private void MainForm_KeyUp(object sender, KeyEventArgs e)
