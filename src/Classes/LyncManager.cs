@@ -6,6 +6,7 @@ using log4net;
 using Microsoft.Lync.Model;
 using Microsoft.Lync.Model.Conversation;
 using Microsoft.Lync.Model.Extensibility;
+using Microsoft.Win32;
 
 namespace BlinkStickStatus.Classes
 {
@@ -27,6 +28,11 @@ namespace BlinkStickStatus.Classes
         /// How often the connection to Lync is checked, in milliseconds.
         /// </summary>
         private const int ConnectInterval = 2000;
+
+        /// <summary>
+        /// Where Windows records the installed programs.
+        /// </summary>
+        private const string UninstallKey = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
 
         private readonly object sync = new object();
         private readonly Queue<KeyValuePair<int, Action>> queue = new Queue<KeyValuePair<int, Action>>();
@@ -257,19 +263,38 @@ namespace BlinkStickStatus.Classes
         }
 
         /// <summary>
-        /// The installed Lync client's version, or null when none is installed.
+        /// The installed Lync client's version, or null when none is installed: the
+        /// DisplayVersion of the Uninstall entry whose DisplayName names Lync, the machine's
+        /// entries first, then the current user's.
         /// </summary>
         public static string GetLyncVersion()
         {
             try
             {
-                return LyncInstallation.GetVersion();
+                foreach (RegistryKey root in new[] { Registry.LocalMachine, Registry.CurrentUser })
+                {
+                    using (RegistryKey uninstall = root.OpenSubKey(UninstallKey))
+                    {
+                        foreach (string name in uninstall == null ? new string[0] : uninstall.GetSubKeyNames())
+                        {
+                            using (RegistryKey entry = uninstall.OpenSubKey(name))
+                            {
+                                string displayName = Convert.ToString(entry.GetValue("DisplayName"));
+                                if (displayName.IndexOf("Lync", StringComparison.OrdinalIgnoreCase) >= 0)
+                                {
+                                    return Convert.ToString(entry.GetValue("DisplayVersion"));
+                                }
+                            }
+                        }
+                    }
+                }
             }
             catch (Exception ex)
             {
                 log.ErrorFormat("Unable to get Lync version: {0}", ex.Message);
-                return null;
             }
+
+            return null;
         }
 
         /// <summary>
@@ -853,7 +878,7 @@ namespace BlinkStickStatus.Classes
                 }
 
                 Modality modality;
-                if (this.Conversation.Modalities.TryGetValue(ModalityType.AudioVideo, out modality))
+                if (this.Conversation.Modalities.TryGetValue(ModalityTypes.AudioVideo, out modality))
                 {
                     this.audioVideo = modality;
                     this.audioVideo.ModalityStateChanged += this.AudioVideo_ModalityStateChanged;
@@ -923,7 +948,7 @@ namespace BlinkStickStatus.Classes
             private void WatchParticipant(Participant participant)
             {
                 Modality modality;
-                if (participant.IsSelf || !participant.Modalities.TryGetValue(ModalityType.InstantMessage, out modality))
+                if (participant.IsSelf || !participant.Modalities.TryGetValue(ModalityTypes.InstantMessage, out modality))
                 {
                     return;
                 }
@@ -964,7 +989,7 @@ namespace BlinkStickStatus.Classes
                 foreach (Participant participant in this.Conversation.Participants)
                 {
                     Modality modality;
-                    if (participant.Modalities.TryGetValue(ModalityType.InstantMessage, out modality) && modality == sender)
+                    if (participant.Modalities.TryGetValue(ModalityTypes.InstantMessage, out modality) && modality == sender)
                     {
                         participantName = Convert.ToString(participant.Contact.GetContactInformation(ContactInformationType.DisplayName));
                     }

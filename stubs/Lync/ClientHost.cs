@@ -226,11 +226,6 @@ namespace Microsoft.Lync.Model
             LyncClient running = this.client;
             int availability;
 
-            if (command == "version")
-            {
-                return;
-            }
-
             if (command == "start")
             {
                 if (running == null)
@@ -293,7 +288,7 @@ namespace Microsoft.Lync.Model
                     if (isNew)
                     {
                         conversation = new Conversation.Conversation(window, running.Self.Contact);
-                        conversation.Modalities[ModalityType.InstantMessage].SetState(ModalityState.Notified, false);
+                        conversation.Modalities[ModalityTypes.InstantMessage].SetState(ModalityState.Notified, false);
                     }
 
                     Participant sender = conversation.GetParticipant(words[2], !isNew);
@@ -302,7 +297,7 @@ namespace Microsoft.Lync.Model
                         manager.Add(conversation);
                     }
 
-                    ((InstantMessageModality)sender.Modalities[ModalityType.InstantMessage]).Receive(text);
+                    ((InstantMessageModality)sender.Modalities[ModalityTypes.InstantMessage]).Receive(text);
                     return;
                 }
 

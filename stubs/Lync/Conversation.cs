@@ -89,17 +89,17 @@ namespace Microsoft.Lync.Model.Conversation
         internal Conversation(IntPtr window, Contact self)
         {
             this.Window = window;
-            this.Modalities = new Dictionary<ModalityType, Modality>
+            this.Modalities = new Dictionary<ModalityTypes, Modality>
             {
-                { ModalityType.InstantMessage, new InstantMessageModality() },
-                { ModalityType.AudioVideo, new Modality() }
+                { ModalityTypes.InstantMessage, new InstantMessageModality() },
+                { ModalityTypes.AudioVideo, new Modality() }
             };
             this.participants.Add(new Participant(self, true));
         }
 
         public event EventHandler<ParticipantCollectionChangedEventArgs> ParticipantAdded;
 
-        public IDictionary<ModalityType, Modality> Modalities { get; private set; }
+        public IDictionary<ModalityTypes, Modality> Modalities { get; private set; }
 
         public IList<Participant> Participants
         {
@@ -119,7 +119,7 @@ namespace Microsoft.Lync.Model.Conversation
 
         internal Modality AudioVideo
         {
-            get { return this.Modalities[ModalityType.AudioVideo]; }
+            get { return this.Modalities[ModalityTypes.AudioVideo]; }
         }
 
         /// <summary>
@@ -155,9 +155,9 @@ namespace Microsoft.Lync.Model.Conversation
         {
             this.Contact = contact;
             this.IsSelf = isSelf;
-            this.Modalities = new Dictionary<ModalityType, Modality>
+            this.Modalities = new Dictionary<ModalityTypes, Modality>
             {
-                { ModalityType.InstantMessage, new InstantMessageModality() }
+                { ModalityTypes.InstantMessage, new InstantMessageModality() }
             };
         }
 
@@ -165,7 +165,7 @@ namespace Microsoft.Lync.Model.Conversation
 
         public bool IsSelf { get; private set; }
 
-        public IDictionary<ModalityType, Modality> Modalities { get; private set; }
+        public IDictionary<ModalityTypes, Modality> Modalities { get; private set; }
     }
 
     public class ParticipantCollectionChangedEventArgs : EventArgs
@@ -178,7 +178,8 @@ namespace Microsoft.Lync.Model.Conversation
         public Participant Participant { get; private set; }
     }
 
-    public enum ModalityType
+    [Flags]
+    public enum ModalityTypes
     {
         InstantMessage = 1,
         AudioVideo = 2

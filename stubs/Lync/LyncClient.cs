@@ -5,10 +5,9 @@
  * does is driven by a text file.
  *
  * LYNC_CLIENT_FILE (environment variable) names the file.
- *   - Not set: no Lync is installed. LyncInstallation.GetVersion() gives null and
- *     LyncClient.GetClient() throws ClientNotFoundException, as the SDK does when the client
- *     is not running.
- *   - Set: Lync is installed and its client is running, signed out, with no availability yet.
+ *   - Not set: the client is not running. LyncClient.GetClient() throws
+ *     ClientNotFoundException, as the SDK does then.
+ *   - Set: the client is running, signed out, with no availability yet.
  *     At the first GetClient() the file is read from its start (the file need not exist yet),
  *     and from then on a background thread follows the lines appended to it while the program
  *     runs (append with >>; a file that shrinks is read again from its start). Setting the
@@ -17,8 +16,6 @@
  *
  * The file: one command a line, words separated by spaces; blank lines and lines starting
  * with # are ignored.
- *   version 15.0.4420.1017  the installed client's version (the last such line counts; with
- *                           none it is 15.0.4420.1017). Read when asked, wherever the line is.
  *   signin                  the user signs in
  *   signout                 the user signs out (open conversations close)
  *   exit                    the client exits: it is no longer running
@@ -40,7 +37,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using Microsoft.Lync.Model.Extensibility;
 
@@ -310,51 +306,6 @@ namespace Microsoft.Lync.Model
         public ClientNotFoundException(string message, Exception innerException)
             : base(message, innerException)
         {
-        }
-    }
-
-    /// <summary>
-    /// Not in the real SDK: stands for looking up the installed client's version (on Windows,
-    /// the version of the installed lync.exe).
-    /// </summary>
-    public static class LyncInstallation
-    {
-        /// <summary>
-        /// The installed client's version, or null when none is installed.
-        /// </summary>
-        public static string GetVersion()
-        {
-            string path = Environment.GetEnvironmentVariable(ClientHost.FileVariable);
-            if (string.IsNullOrEmpty(path))
-            {
-                return null;
-            }
-
-            string version = "15.0.4420.1017";
-            try
-            {
-                if (File.Exists(path))
-                {
-                    using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
-                    using (StreamReader reader = new StreamReader(stream))
-                    {
-                        string line;
-                        while ((line = reader.ReadLine()) != null)
-                        {
-                            string[] words = ClientHost.Split(line);
-                            if (words.Length == 2 && words[0].ToLowerInvariant() == "version")
-                            {
-                                version = words[1];
-                            }
-                        }
-                    }
-                }
-            }
-            catch (IOException)
-            {
-            }
-
-            return version;
         }
     }
 }

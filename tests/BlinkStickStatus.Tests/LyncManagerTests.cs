@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 using BlinkStickStatus.Classes;
+using Microsoft.Win32;
 using Xunit;
 
 namespace BlinkStickStatus.Tests
@@ -56,6 +57,24 @@ namespace BlinkStickStatus.Tests
             foreach (var row in table)
             {
                 Assert.True(row.Item2 == LyncManager.StateFromAvailability(row.Item1), row.Item1 + " should be " + row.Item2);
+            }
+        }
+
+        [Fact]
+        public void LyncVersionIsTheMachinesEntryBeforeTheUsers()
+        {
+            try
+            {
+                LyncModeTests.Install(Registry.CurrentUser, "Lync", "2.0");
+                LyncModeTests.Install(Registry.LocalMachine, "Microsoft Lync 2013", "1.0");
+                Assert.Equal("1.0", LyncManager.GetLyncVersion());
+                Registry.LocalMachine.DeleteSubKeyTree(LyncModeTests.LyncEntry);
+                Assert.Equal("2.0", LyncManager.GetLyncVersion());
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(LyncModeTests.LyncEntry, false);
+                Registry.CurrentUser.DeleteSubKeyTree(LyncModeTests.LyncEntry, false);
             }
         }
 

@@ -6,17 +6,21 @@ using System.Linq;
 using System.Windows.Forms;
 using BlinkStickStatus.Classes;
 using Microsoft.Lync.Model;
+using Microsoft.Win32;
 using Xunit;
 using static BlinkStickStatus.Classes.NotificationStateEnum;
 
 namespace BlinkStickStatus.Tests
 {
     /// <summary>
-    /// Lync mode through MainForm; the Lync stand-in follows a temp file of each test's own.
+    /// Lync mode through MainForm, with Lync installed in the tests' registry; the Lync stand-in
+    /// follows a temp file of each test's own.
     /// </summary>
     [Collection("Program")]
     public class LyncModeTests : IDisposable
     {
+        public const string LyncEntry = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\Lync";
+
         private readonly string file = Path.GetTempFileName();
         private RunningProgram program;
         private Process window;
@@ -24,6 +28,16 @@ namespace BlinkStickStatus.Tests
         public LyncModeTests()
         {
             Environment.SetEnvironmentVariable("LYNC_CLIENT_FILE", file);
+            Install(Registry.CurrentUser, "Microsoft Lync 2013", "15.0.4711.1000");
+        }
+
+        internal static void Install(RegistryKey root, string displayName, string version)
+        {
+            using (RegistryKey key = root.CreateSubKey(LyncEntry))
+            {
+                key.SetValue("DisplayName", displayName);
+                key.SetValue("DisplayVersion", version);
+            }
         }
 
         public void Dispose()
@@ -31,6 +45,7 @@ namespace BlinkStickStatus.Tests
             Exit();
             window?.Kill();
             Environment.SetEnvironmentVariable("LYNC_CLIENT_FILE", null);
+            Registry.CurrentUser.DeleteSubKeyTree(LyncEntry, false);
             File.Delete(file);
         }
 
@@ -100,7 +115,7 @@ namespace BlinkStickStatus.Tests
             Start();
             Assert.Equal(ApplicationModeEnum.Lync, program.Settings.ApplicationMode);
             Exit();
-            Environment.SetEnvironmentVariable("LYNC_CLIENT_FILE", null);
+            Install(Registry.CurrentUser, "Other program", "1.0");
             Start();
             Assert.Equal(ApplicationModeEnum.Manual, program.Settings.ApplicationMode);
         }
@@ -108,7 +123,7 @@ namespace BlinkStickStatus.Tests
         [Fact]
         public void LyncModeShowsConnectionAndVersionAndFollowsTheAvailability()
         {
-            Start("version 15.0.4711.1000", "signin", "3000");
+            Start("signin", "3000");
             Shows(Available, "#00FF00");
             Assert.Equal("Yes", Connected);
             Assert.Equal("15.0.4711.1000", program.Get<Label>("labelLyncVersionInfo").Text);

@@ -47,6 +47,12 @@ namespace BlinkStickStatus.Tests
             Environment.SetEnvironmentVariable("WIN32_EVENT_DIR", Path.Combine(Folder, "events"));
             Environment.SetEnvironmentVariable("BLINKSTICK_DEVICES", DevicesFile);
             Environment.SetEnvironmentVariable("LYNC_CLIENT_FILE", null);
+            // Mono keeps the registry in files: the machine's where MONO_REGISTRY_PATH says, the
+            // user's under HOME as read at the process's start. Both are the tests' own, here
+            // and in the programs started from here.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
+            Environment.SetEnvironmentVariable("HOME", Folder);
+            typeof(object).Assembly.GetType("Microsoft.Win32.KeyHandler").GetField("user_store", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Path.Combine(Folder, ".mono", "registry"));
             SettingsFolder = GenericFileStorage.DefaultSettingsFolder;
             System.Console.SetOut(TextWriter.Synchronized(Console));
         }
