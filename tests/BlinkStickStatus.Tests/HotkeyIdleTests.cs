@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
 using BlinkStickStatus.Classes;
@@ -17,17 +16,9 @@ namespace BlinkStickStatus.Tests
         private const ModifierKeys CtrlAlt = ModifierKeys.Control | ModifierKeys.Alt;
         private static int moves;
 
-        private static void Xdo(string args)
-        {
-            using (Process process = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
-            {
-                process.WaitForExit();
-            }
-        }
-
         private static void Move()
         {
-            Xdo(string.Format("mousemove {0} {0}", 100 + ++moves % 2 * 50));
+            RunningProgram.Xdo(string.Format("mousemove {0} {0}", 100 + ++moves % 2 * 50));
         }
 
         // Presses the keys; in the popup they open, goes one row down and presses Enter.
@@ -35,7 +26,7 @@ namespace BlinkStickStatus.Tests
         {
             return RunningProgram.AnswerDialog(() =>
             {
-                Xdo("key " + keys);
+                RunningProgram.Xdo("key " + keys);
                 RunningProgram.WaitFor(() => program.Light.NotificationState == next, next + " chosen in the popup");
             }, popup => RunningProgram.TypeKeys(popup, Keys.Down, Keys.Enter));
         }
@@ -112,7 +103,7 @@ namespace BlinkStickStatus.Tests
             using (var second = new KeyboardHook())
             {
                 Assert.Throws<InvalidOperationException>(() => second.RegisterHotKey(CtrlAlt, Keys.K));
-                Xdo("key ctrl+alt+k");
+                RunningProgram.Xdo("key ctrl+alt+k");
                 RunningProgram.WaitFor(() => pressed != null, "the key press");
                 Assert.Equal(CtrlAlt + " " + Keys.K, pressed.Modifier + " " + pressed.Key);
 

@@ -91,22 +91,12 @@ namespace BlinkStickStatus.Tests
             RunningProgram.WaitFor(() => watch.ElapsedMilliseconds > ms, "time", ms + 1000);
         }
 
-        private static string Xdo(string args)
-        {
-            using (var xdo = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                string output = xdo.StandardOutput.ReadToEnd().Trim();
-                xdo.WaitForExit();
-                return output;
-            }
-        }
-
         // Another program's window (xmessage) as the conversation window; gives its X id.
         private string Window()
         {
             string name = "conversation" + Process.GetCurrentProcess().Id;
             window = Process.Start("xmessage", "-name " + name + " hello");
-            return Xdo("search --sync --onlyvisible --classname " + name);
+            return RunningProgram.Xdo("search --sync --onlyvisible --classname " + name);
         }
 
         [Fact]
@@ -156,7 +146,7 @@ namespace BlinkStickStatus.Tests
             string conversation = Window();
             Write("im " + conversation + " alice hello");
             Shows(IncommingIM, "#0000FF");
-            Xdo("windowfocus " + conversation);
+            RunningProgram.Xdo("windowfocus " + conversation);
             Shows(Available, "#00FF00");
         }
 
@@ -223,11 +213,11 @@ namespace BlinkStickStatus.Tests
             Shows(Available);
             windowChanges = 0;
             Write("6000");
-            Xdo("windowfocus " + other);
+            RunningProgram.Xdo("windowfocus " + other);
             program.Get<IdleManager>("idleManager").IdleTimeout = 1;
             Shows(Away);
             Assert.Equal(0, windowChanges);
-            Xdo("mousemove_relative 5 5");
+            RunningProgram.Xdo("mousemove_relative 5 5");
             Shows(Available);
 
             program.Get<RadioButton>("radioButtonIntegrateWithLync").Checked = true;

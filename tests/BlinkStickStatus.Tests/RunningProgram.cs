@@ -191,6 +191,19 @@ namespace BlinkStickStatus.Tests
             }
         }
 
+        /// <summary>
+        /// Runs xdotool (keys, mouse and windows on the test's X display) and gives what it printed.
+        /// </summary>
+        public static string Xdo(string args)
+        {
+            using (var xdo = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string output = xdo.StandardOutput.ReadToEnd().Trim();
+                xdo.WaitForExit();
+                return output;
+            }
+        }
+
         private static string[] Texts(Control control)
         {
             var texts = control.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
