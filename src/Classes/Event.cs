@@ -118,6 +118,8 @@ namespace BlinkStickStatus.Classes
 		protected virtual void Dispose(bool disposeManagedResources)
 		{
 			if (!disposed) {
+				// The wait loop ends too, or it would keep waiting on the closed handle.
+				CancelPending = true;
 				if (eventHandle != IntPtr.Zero)
 				{
 					CloseHandle(eventHandle);

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using BlinkStickStatus.Classes;
 using Newtonsoft.Json.Linq;
@@ -119,6 +120,19 @@ namespace BlinkStickStatus.Tests
                 first.Dispose();
                 Assert.True(second.Subscribe("test_event", true));
             }
+        }
+
+        [Fact]
+        public void DisposedEventStopsWaitingWithoutCancel()
+        {
+            Thread waiter = null;
+            var ev = new Event("test_dispose");
+            ev.EventSignalled += (o, e) => waiter = Thread.CurrentThread;
+            ev.SignalEvent();
+            RunningProgram.WaitFor(() => waiter != null, "the signal");
+
+            ev.Dispose();
+            Assert.True(waiter.Join(3000), "the wait thread still runs");
         }
 
         [Fact]
