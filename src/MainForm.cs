@@ -889,6 +889,7 @@ namespace BlinkStickStatus
                 this.SettingsToControls();
 
                 this.Start();
+                SetupKeyboardHook();
             }
         }
 
@@ -920,6 +921,7 @@ namespace BlinkStickStatus
                     this.SettingsToControls();
 
                     this.Start();
+                    SetupKeyboardHook();
                 }
             }
         }
