@@ -10,6 +10,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -26,6 +27,9 @@ namespace BlinkStickStatus
         private KeyboardHook keyboardHook;
 
         private bool keyboardHookSettingsChanged = false;
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         private bool AllowExit = false;
         private bool FirstTimeShown = false;
@@ -1235,20 +1239,29 @@ namespace BlinkStickStatus
                 // quarter from (64,64), outlined with an 8 px pen in the contrast colour.
                 int bitmapRadius = (int)iconSize / 2;
                 using (var graphics = Graphics.FromImage(newBitmap))
+                using (var brush = new SolidBrush(status.SelectedColor))
+                using (var pen = new Pen(status.SelectedColor.ContrastColor(), 8))
                 {
-                    graphics.FillEllipse(new SolidBrush(status.SelectedColor), new Rectangle((int)iconSize - bitmapRadius, (int)iconSize - bitmapRadius, bitmapRadius, bitmapRadius));
-                    graphics.DrawEllipse(new Pen(new SolidBrush(status.SelectedColor.ContrastColor()), 8), new Rectangle((int)iconSize - bitmapRadius, (int)iconSize - bitmapRadius, bitmapRadius, bitmapRadius));
+                    graphics.FillEllipse(brush, new Rectangle((int)iconSize - bitmapRadius, (int)iconSize - bitmapRadius, bitmapRadius, bitmapRadius));
+                    graphics.DrawEllipse(pen, new Rectangle((int)iconSize - bitmapRadius, (int)iconSize - bitmapRadius, bitmapRadius, bitmapRadius));
                 }
             }
 
-            var newIcon = Icon.FromHandle(newBitmap.GetHicon());
+            // An icon from a handle doesn't own it, so the icon is copied and the handle and the
+            // thumbnail are released.
+            IntPtr iconHandle = newBitmap.GetHicon();
+            var newIcon = (Icon)Icon.FromHandle(iconHandle).Clone();
+            DestroyIcon(iconHandle);
+            newBitmap.Dispose();
             return newIcon;
         }
 
 
         private void UpdateIcon()
         {
+            Icon oldIcon = notifyIcon.Icon;
             notifyIcon.Icon = this.CreateIcon(Resources.icon_template, IconSizeDimensions.IconSize128x128Pixels);
+            oldIcon.Dispose();
         }
 
 

@@ -11,6 +11,8 @@
  *   PostMessage does (a ClientMessage of type _SWF_PostMessageAtom).
  * - GetLastInputInfo takes the idle time from the MIT-SCREEN-SAVER extension.
  * - GetForegroundWindow and GetClassName read the X input focus and WM_CLASS.
+ * - DestroyIcon frees an icon handle from Mono's Bitmap.GetHicon, which is a
+ *   libgdiplus image there.
  */
 #include <pthread.h>
 #include <stdint.h>
@@ -21,6 +23,8 @@
 #include <X11/Xutil.h>
 #include <X11/keysym.h>
 #include <X11/extensions/scrnsaver.h>
+
+extern int GdipDisposeImage(void *image);
 
 #define WM_HOTKEY    0x0312
 #define MOD_ALT      0x0001
@@ -342,4 +346,9 @@ int GetClassName(void *hWnd, char *lpClassName, int nMaxCount)
     trap_end();
     pthread_mutex_unlock(&lock);
     return len;
+}
+
+int DestroyIcon(void *hIcon)
+{
+    return GdipDisposeImage(hIcon) == 0;
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -57,6 +58,33 @@ namespace BlinkStickStatus.Tests
             {
                 RunningProgram.WaitForColor("#FF0000");
                 Assert.Equal(Busy, program.Light.NotificationState);
+            }
+        }
+
+        [Fact]
+        public void StatusChangesReleaseTheTrayIconsTheyReplace()
+        {
+            using (var program = new RunningProgram())
+            {
+                Func<long> memory = () =>
+                {
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    return Process.GetCurrentProcess().WorkingSet64;
+                };
+                Action<int> change = count =>
+                {
+                    for (int i = 1; i <= count; i++)
+                    {
+                        program.ChooseStatus(i % 2 == 0 ? Busy : NotificationStateEnum.Available);
+                        if (i % 10 == 0) memory();
+                    }
+                };
+                change(10);
+                long before = memory();
+                change(300);
+                // Each icon left behind holds 64 KB of pixels (128x128): 300 of them about 19 MB.
+                Assert.InRange(memory() - before, long.MinValue, 8L << 20);
             }
         }
 
