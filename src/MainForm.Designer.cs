@@ -51,7 +51,7 @@ namespace BlinkStickStatus
             this.tabPageGeneral = new System.Windows.Forms.TabPage();
             this.groupBoxOperation = new System.Windows.Forms.GroupBox();
             this.labelIntegrateWithLyncHint = new System.Windows.Forms.Label();
-            this.labelChannelHint = new System.Windows.Forms.Label();
+            this.labelManualModeHint = new System.Windows.Forms.Label();
             this.radioButtonManualMode = new System.Windows.Forms.RadioButton();
             this.radioButtonIntegrateWithLync = new System.Windows.Forms.RadioButton();
             this.groupBoxLync = new System.Windows.Forms.GroupBox();
@@ -325,7 +325,7 @@ namespace BlinkStickStatus
             // groupBoxOperation
             // 
             this.groupBoxOperation.Controls.Add(this.labelIntegrateWithLyncHint);
-            this.groupBoxOperation.Controls.Add(this.labelChannelHint);
+            this.groupBoxOperation.Controls.Add(this.labelManualModeHint);
             this.groupBoxOperation.Controls.Add(this.radioButtonManualMode);
             this.groupBoxOperation.Controls.Add(this.radioButtonIntegrateWithLync);
             this.groupBoxOperation.Location = new System.Drawing.Point(6, 6);
@@ -344,14 +344,14 @@ namespace BlinkStickStatus
             this.labelIntegrateWithLyncHint.TabIndex = 13;
             this.labelIntegrateWithLyncHint.Text = "Status is synchronized with Microsoft Lync. You can also change it via popup or tray icon menu.";
             // 
-            // labelChannelHint
+            // labelManualModeHint
             // 
-            this.labelChannelHint.ForeColor = System.Drawing.SystemColors.InactiveCaptionText;
-            this.labelChannelHint.Location = new System.Drawing.Point(23, 39);
-            this.labelChannelHint.Name = "labelChannelHint";
-            this.labelChannelHint.Size = new System.Drawing.Size(264, 27);
-            this.labelChannelHint.TabIndex = 12;
-            this.labelChannelHint.Text = "Control your status manually with popup or by right clicking application tray icon";
+            this.labelManualModeHint.ForeColor = System.Drawing.SystemColors.InactiveCaptionText;
+            this.labelManualModeHint.Location = new System.Drawing.Point(23, 39);
+            this.labelManualModeHint.Name = "labelManualModeHint";
+            this.labelManualModeHint.Size = new System.Drawing.Size(264, 27);
+            this.labelManualModeHint.TabIndex = 12;
+            this.labelManualModeHint.Text = "Control your status manually with popup or by right clicking application tray icon";
             // 
             // radioButtonManualMode
             // 
@@ -1261,7 +1261,7 @@ namespace BlinkStickStatus
         private System.Windows.Forms.Label labelImport;
         private System.Windows.Forms.Button buttonBlinkStickSettings;
         private System.Windows.Forms.Label labelIntegrateWithLyncHint;
-        private System.Windows.Forms.Label labelChannelHint;
+        private System.Windows.Forms.Label labelManualModeHint;
         private System.Windows.Forms.PictureBox pictureBoxLogo;
         private System.Windows.Forms.Label labelVersionNumber;
         private System.Windows.Forms.LinkLabel linkLabelApplicationInfo;
