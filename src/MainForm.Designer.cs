@@ -117,7 +117,7 @@ namespace BlinkStickStatus
             this.buttonResetSettings = new System.Windows.Forms.Button();
             this.tabPageAbout = new System.Windows.Forms.TabPage();
             this.labelCopyright = new System.Windows.Forms.Label();
-            this.linkLabelSupporEmail = new System.Windows.Forms.LinkLabel();
+            this.linkLabelSupportEmail = new System.Windows.Forms.LinkLabel();
             this.linkLabelBlinkStickDotCom = new System.Windows.Forms.LinkLabel();
             this.linkLabelApplicationInfo = new System.Windows.Forms.LinkLabel();
             this.linkLabelSupportForums = new System.Windows.Forms.LinkLabel();
@@ -1036,7 +1036,7 @@ namespace BlinkStickStatus
             // tabPageAbout
             // 
             this.tabPageAbout.Controls.Add(this.labelCopyright);
-            this.tabPageAbout.Controls.Add(this.linkLabelSupporEmail);
+            this.tabPageAbout.Controls.Add(this.linkLabelSupportEmail);
             this.tabPageAbout.Controls.Add(this.linkLabelBlinkStickDotCom);
             this.tabPageAbout.Controls.Add(this.linkLabelApplicationInfo);
             this.tabPageAbout.Controls.Add(this.linkLabelSupportForums);
@@ -1059,17 +1059,17 @@ namespace BlinkStickStatus
             this.labelCopyright.Text = "<Copyright>";
             this.labelCopyright.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // linkLabelSupporEmail
+            // linkLabelSupportEmail
             // 
-            this.linkLabelSupporEmail.AutoSize = true;
-            this.linkLabelSupporEmail.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-            this.linkLabelSupporEmail.Location = new System.Drawing.Point(134, 180);
-            this.linkLabelSupporEmail.Name = "linkLabelSupporEmail";
-            this.linkLabelSupporEmail.Size = new System.Drawing.Size(86, 13);
-            this.linkLabelSupporEmail.TabIndex = 2;
-            this.linkLabelSupporEmail.TabStop = true;
-            this.linkLabelSupporEmail.Text = "Support by Email";
-            this.linkLabelSupporEmail.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelSupporEmail_LinkClicked);
+            this.linkLabelSupportEmail.AutoSize = true;
+            this.linkLabelSupportEmail.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
+            this.linkLabelSupportEmail.Location = new System.Drawing.Point(134, 180);
+            this.linkLabelSupportEmail.Name = "linkLabelSupportEmail";
+            this.linkLabelSupportEmail.Size = new System.Drawing.Size(86, 13);
+            this.linkLabelSupportEmail.TabIndex = 2;
+            this.linkLabelSupportEmail.TabStop = true;
+            this.linkLabelSupportEmail.Text = "Support by Email";
+            this.linkLabelSupportEmail.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelSupportEmail_LinkClicked);
             // 
             // linkLabelBlinkStickDotCom
             // 
@@ -1265,7 +1265,7 @@ namespace BlinkStickStatus
         private System.Windows.Forms.PictureBox pictureBoxLogo;
         private System.Windows.Forms.Label labelVersionNumber;
         private System.Windows.Forms.LinkLabel linkLabelApplicationInfo;
-        private System.Windows.Forms.LinkLabel linkLabelSupporEmail;
+        private System.Windows.Forms.LinkLabel linkLabelSupportEmail;
         private System.Windows.Forms.LinkLabel linkLabelBlinkStickDotCom;
         private System.Windows.Forms.LinkLabel linkLabelSupportForums;
         private System.Windows.Forms.GroupBox gbAutomaticAway;

@@ -1304,7 +1304,7 @@ namespace BlinkStickStatus
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void linkLabelSupporEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelSupportEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             try
             {

@@ -172,7 +172,7 @@ namespace BlinkStickStatus.Tests
             Assert.Same(this.p.Get<TabPage>("tabPageAbout"), about);
             Assert.Equal("1.0-Debug", this.p.Get<Label>("labelVersionNumber").Text);
             Assert.Equal("Copyright © Example Devices Co. 2014-" + DateTime.Now.Year, this.p.Get<Label>("labelCopyright").Text);
-            Assert.All(new[] { "BlinkStickDotCom", "SupportForums", "SupporEmail" }, link => Assert.Same(about, this.p.Get<LinkLabel>("linkLabel" + link).Parent));
+            Assert.All(new[] { "BlinkStickDotCom", "SupportForums", "SupportEmail" }, link => Assert.Same(about, this.p.Get<LinkLabel>("linkLabel" + link).Parent));
         }
 
         [Fact]
