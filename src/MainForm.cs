@@ -843,7 +843,7 @@ namespace BlinkStickStatus
                 // Every dropdown item must be a ToolStripMenuItem with a NotificationStateEnum
                 // Tag. A separator or an untagged item would make this loop throw.
                 foreach (ToolStripMenuItem menuItemStatus in this.statusToolStripMenuItem.DropDownItems)
-                    menuItemStatus.Image = (Image)this.settings.Notifications[(NotificationStateEnum)menuItemStatus.Tag].RenderBitmapForStatus(16, 16);
+                    menuItemStatus.Image = this.settings.Notifications[(NotificationStateEnum)menuItemStatus.Tag].RenderBitmapForStatus(16, 16);
             }
         }
 
