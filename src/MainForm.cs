@@ -68,8 +68,8 @@ namespace BlinkStickStatus
         {
             get
             {
-                var ass = Assembly.GetExecutingAssembly();
-                var attributes = ass.GetCustomAttributes(true);
+                var assembly = Assembly.GetExecutingAssembly();
+                var attributes = assembly.GetCustomAttributes(true);
                 // This matches the exact attribute type and takes the first one found. A missing
                 // attribute or an empty Configuration both give "".
                 var assemblyConfig = attributes.FirstOrDefault(a => a.GetType() == typeof(AssemblyConfigurationAttribute));
