@@ -11,7 +11,7 @@ using Xunit;
 namespace BlinkStickStatus.Tests
 {
     /// <summary>
-    /// The status light (issue "Status light"): the tray menu, the device box, the test popup,
+    /// The status light: the tray menu, the device box, the test popup,
     /// the BlinkStick settings, lock and sleep, and the rules the light rests on.
     /// </summary>
     [Collection("Program")]
